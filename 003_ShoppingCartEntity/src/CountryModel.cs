@@ -1,0 +1,11 @@
+using System;
+
+namespace ShoppingCart.Entity
+{
+    public class CountryModel
+    {
+        public int CountryId { get; set; }
+        public string CountryName { get; set; }
+        public DateTime CreatedOn { get; set; }
+    }
+}
