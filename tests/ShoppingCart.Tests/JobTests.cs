@@ -157,8 +157,9 @@ namespace ShoppingCart.Tests
         [Fact]
         public void RecentProductsComeNewestFirst()
         {
-            ProductModel product = NewProduct(NewCategory().CategoryId, 3.25m);
-            Assert.Equal(product.ProductId, new ProductBAL().GetRecentProduct().First().ProductId);
+            int categoryId = NewCategory().CategoryId;
+            ProductModel older = NewProduct(categoryId, 3.25m), newer = NewProduct(categoryId, 4.00m);
+            Assert.Equal(new[] { newer.ProductId, older.ProductId }, new ProductBAL().GetRecentProduct().Take(2).Select(p => p.ProductId));
         }
 
         [Fact]
@@ -222,9 +223,10 @@ namespace ShoppingCart.Tests
         public void Administration()
         {
             UserAdminModel user = NewUser();
-            int orderId = PlaceOrder(user);
-            OrderHistoryModel recent = new OrderBAL().GetRecentOrder().First();
-            Assert.Equal((orderId, user.LastName, 25.50m), (recent.OrderId, recent.LastName, recent.TotalAmount));
+            int first = PlaceOrder(user), orderId = PlaceOrder(user);
+            var recent = new OrderBAL().GetRecentOrder();
+            Assert.Equal(new[] { orderId, first }, recent.Take(2).Select(o => o.OrderId));
+            Assert.Equal((user.LastName, 25.50m), (recent[0].LastName, recent[0].TotalAmount));
             Assert.Equal(user.UserId, new UserAdminBAL().GetUserIdByOrderId(orderId));
         }
 
