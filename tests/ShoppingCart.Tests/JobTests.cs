@@ -113,7 +113,8 @@ namespace ShoppingCart.Tests
             var bal = new StateBAL();
             int countryId = NewCountry();
             StateModel state = NewState(countryId, "Kerala");
-            Assert.Equal(("Kerala", countryId), (bal.UpdateState(state.StateId).StateName, bal.UpdateState(state.StateId).CountryId));
+            StateModel read = bal.UpdateState(state.StateId);
+            Assert.Equal(("Kerala", countryId), (read.StateName, read.CountryId));
             state.StateName = "Goa";
             bal.UpdateState(state);
             Assert.Equal("Goa", bal.GetState(countryId).Single().StateName);
@@ -127,7 +128,8 @@ namespace ShoppingCart.Tests
             var bal = new CityBAL();
             StateModel state = NewState(NewCountry(), "Kerala");
             CityModel city = NewCity(state.StateId, "Kochi");
-            Assert.Equal(("Kochi", state.StateId), (bal.UpdateCity(city.CityId).CityName, bal.UpdateCity(city.CityId).StateId));
+            CityModel read = bal.UpdateCity(city.CityId);
+            Assert.Equal(("Kochi", state.StateId), (read.CityName, read.StateId));
             city.CityName = "Kollam";
             bal.UpdateCity(city);
             Assert.Equal("Kollam", bal.GetCity(state.StateId).Single().CityName);
