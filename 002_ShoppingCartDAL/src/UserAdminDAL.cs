@@ -183,7 +183,7 @@ namespace ShoppingCart.DAL
                 {  
                     useradminModel.Email = reader["Email"].ToString();
 
-               if (useradminModel.Email == Email)
+               if (string.Equals(useradminModel.Email, Email, StringComparison.OrdinalIgnoreCase))
                         return true;
                 }
                 

@@ -179,6 +179,7 @@ namespace ShoppingCart.Tests
             var bal = new UserAdminBAL();
             UserAdminModel user = NewUser();
             Assert.True(bal.CheckEmailExist(user.Email));
+            Assert.True(bal.CheckEmailExist(user.Email.ToUpperInvariant()));
             Assert.False(bal.CheckEmailExist(Unique("nobody") + "@example.com"));
             UserAdminModel read = bal.GetUserAdminById(user.UserId);
             Assert.Equal((user.Email, "Flat 2", "Pune", 411001), (read.Email, read.Address2, read.CityName, read.Zip));
