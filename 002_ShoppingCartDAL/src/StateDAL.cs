@@ -94,7 +94,7 @@ namespace ShoppingCart.DAL
                     while (reader.Read())
                     {
                         
-                        s.StateId = Convert.ToInt16(reader["StateId"]);
+                        s.StateId = Convert.ToInt32(reader["StateId"]);
                         s.StateName = reader["StateName"].ToString();
                         s.CountryId = Convert.ToInt32(reader["CountryId"]);
                     }
