@@ -54,8 +54,7 @@ namespace ShoppingCart.BAL
         {
             try
             {
-                // Calls UpdateUseradmin, spelled with a lowercase "a" in the DAL.
-                return new UserAdminDAL().UpdateUseradmin(useradminModel);
+                return new UserAdminDAL().UpdateUserAdmin(useradminModel);
             }
             catch (Exception ex)
             {

@@ -138,7 +138,7 @@ namespace ShoppingCart.DAL
         /// </summary>
         /// <param name="useradminModel">useradmin</param>
         /// <returns>Query executed successfully or not</returns>
-        public int UpdateUseradmin(UserAdminModel useradminModel)
+        public int UpdateUserAdmin(UserAdminModel useradminModel)
         {
             int result = 0;
             try
