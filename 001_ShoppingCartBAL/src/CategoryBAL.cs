@@ -65,12 +65,7 @@ namespace ShoppingCart.BAL
         {
             try
             {
-                CategoryDAL obj = new CategoryDAL();
-                CategoryModel model = new CategoryModel();
-                // The CategoryModel built just above is discarded here; the caller gets whatever
-                // the DAL returns for this id.
-                model = obj.GetCategoryById(category);
-                return model;
+                return new CategoryDAL().GetCategoryById(category);
             }
             catch (Exception ex)
             {

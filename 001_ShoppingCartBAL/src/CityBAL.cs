@@ -54,16 +54,13 @@ namespace ShoppingCart.BAL
         /// </summary>
         public CityModel UpdateCity(int id)
         {
-            CityDAL _citysService = new CityDAL();
-            CityModel city = new CityModel();
-            city = _citysService.UpdateCity(id);
-            return city;
+            CityDAL _cityService = new CityDAL();
+            return _cityService.UpdateCity(id);
             
         }
         public void UpdateCity(CityModel city)
         {
             CityDAL _cityService = new CityDAL();
-            CityModel CityModel = new CityModel();
             _cityService.UpdateCity(city);
         }
         public void DeleteCity(int id)

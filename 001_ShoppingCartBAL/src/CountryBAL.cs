@@ -61,11 +61,7 @@ namespace ShoppingCart.BAL
         {
             try
             {
-                CountryDAL obj = new CountryDAL();
-                CountryModel model = new CountryModel();
-                // The empty model from the line above is overwritten by the DAL result.
-                model = obj.GetCountryById(country);
-                return model;
+                return new CountryDAL().GetCountryById(country);
             }
             catch (Exception ex)
             {

@@ -26,10 +26,7 @@ namespace ShoppingCart.BAL
         {
             try
             {
-                LoginModel model = new LoginModel();
-                // The fresh LoginModel is replaced by the DAL result.
-                model = new LoginDAL().GetUserId(loginModel);
-                return model;
+                return new LoginDAL().GetUserId(loginModel);
             }
             catch (Exception ex)
             {

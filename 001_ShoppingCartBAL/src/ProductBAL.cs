@@ -63,11 +63,7 @@ namespace ShoppingCart.BAL
         {
             try
             {
-                ProductDAL obj = new ProductDAL();
-                ProductModel model = new ProductModel();
-                // The ProductModel created above is thrown away; the DAL result is returned as is.
-                model = obj.GetProductById(product);
-                return model;
+                return new ProductDAL().GetProductById(product);
             }
             catch (Exception ex)
             {

@@ -74,11 +74,8 @@ namespace ShoppingCart.BAL
         {
             try
             {
-                StateDAL _statesService = new StateDAL();
-                StateModel state = new StateModel();
-                // The empty StateModel from the line above is replaced here.
-                state = _statesService.UpdateState(id);
-                return state;
+                StateDAL _stateService = new StateDAL();
+                return _stateService.UpdateState(id);
             }
             catch (Exception ex)
             {
@@ -91,7 +88,6 @@ namespace ShoppingCart.BAL
             try
             {
                 StateDAL _stateService = new StateDAL();
-                StateModel StateModel = new StateModel();
                 _stateService.UpdateState(state);
             }
             catch (Exception ex)
