@@ -61,11 +61,11 @@ namespace ShoppingCart.BAL
                 throw ex;
             }
         }
-        public CategoryModel GetCategoryById(int category)
+        public CategoryModel GetCategoryById(int categoryId)
         {
             try
             {
-                return new CategoryDAL().GetCategoryById(category);
+                return new CategoryDAL().GetCategoryById(categoryId);
             }
             catch (Exception ex)
             {
@@ -73,11 +73,11 @@ namespace ShoppingCart.BAL
             }
         }
 
-        public int DeleteCategory(int category)
+        public int DeleteCategory(int categoryId)
         {
             try
             {
-                return new CategoryDAL().DeleteCategory(category);
+                return new CategoryDAL().DeleteCategory(categoryId);
             }
             catch (Exception ex)
             {

@@ -6,10 +6,10 @@ namespace ShoppingCart.BAL
 {
     public class CityBAL
     {
-        public List<CityModel> GetCity(int id)
+        public List<CityModel> GetCity(int stateId)
         {
             CityDAL _cityService = new CityDAL();
-            return _cityService.GetCity(id);
+            return _cityService.GetCity(stateId);
         }
         /// <summary>
         /// Returns false and inserts nothing when a city with the same name already exists in the

@@ -57,11 +57,11 @@ namespace ShoppingCart.BAL
                 throw ex;
             }
         }
-        public CountryModel GetCountryById(int country)
+        public CountryModel GetCountryById(int countryId)
         {
             try
             {
-                return new CountryDAL().GetCountryById(country);
+                return new CountryDAL().GetCountryById(countryId);
             }
             catch (Exception ex)
             {
@@ -72,11 +72,11 @@ namespace ShoppingCart.BAL
         /// <summary>
         /// Returns nothing, so the caller cannot tell how many rows were removed.
         /// </summary>
-        public void DeleteCountry(int country)
+        public void DeleteCountry(int countryId)
         {
             try
             {
-                new CountryDAL().DeleteCountry(country);
+                new CountryDAL().DeleteCountry(countryId);
             }
             catch (Exception ex)
             {

@@ -10,11 +10,11 @@ namespace ShoppingCart.BAL
     /// </summary>
     public class ProductBAL
     {
-        public List<ProductModel> GetProduct(int Id)
+        public List<ProductModel> GetProduct(int categoryId)
         {
             try
             {
-                return new ProductDAL().GetProduct(Id);
+                return new ProductDAL().GetProduct(categoryId);
             }
             catch (Exception ex)
             {
@@ -36,11 +36,11 @@ namespace ShoppingCart.BAL
                 throw ex;
             }
         }
-        public int InsertProduct(ProductModel ProductModel)
+        public int InsertProduct(ProductModel productModel)
         {
             try
             {
-                return new ProductDAL().InsertProduct(ProductModel);
+                return new ProductDAL().InsertProduct(productModel);
             }
             catch (Exception ex)
             {
@@ -59,22 +59,22 @@ namespace ShoppingCart.BAL
                 throw ex;
             }
         }
-        public ProductModel GetProductById(int product)
+        public ProductModel GetProductById(int productId)
         {
             try
             {
-                return new ProductDAL().GetProductById(product);
+                return new ProductDAL().GetProductById(productId);
             }
             catch (Exception ex)
             {
                 throw ex;
             }
         }
-        public int DeleteProduct(int product)
+        public int DeleteProduct(int productId)
         {
             try
             {
-                return new ProductDAL().DeleteProduct(product);
+                return new ProductDAL().DeleteProduct(productId);
             }
             catch (Exception ex)
             {

@@ -7,13 +7,13 @@ namespace ShoppingCart.BAL
 {
     public class StateBAL
     {
-        public List<StateModel> GetState(int stateId)
+        public List<StateModel> GetState(int countryId)
         {
            
             try
             {
                 StateDAL _stateService = new StateDAL();
-                return _stateService.GetState(stateId);
+                return _stateService.GetState(countryId);
             }
             catch (Exception ex)
             {

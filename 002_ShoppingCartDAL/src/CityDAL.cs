@@ -71,8 +71,8 @@ namespace ShoppingCart.DAL
         /// <summary>
         /// To get the city by city id
         /// </summary>
-        /// <param name="city"></param>
-        public CityModel UpdateCity(int city)
+        /// <param name="cityId"></param>
+        public CityModel UpdateCity(int cityId)
         {
             CityModel c = new CityModel();
             try
@@ -81,7 +81,7 @@ namespace ShoppingCart.DAL
                 {
                     SqlCommand cmd = new SqlCommand("stp_GetCityByCityId", cn) { CommandType = CommandType.StoredProcedure };
                     cn.Open();
-                    cmd.Parameters.AddWithValue("@CityId", city);
+                    cmd.Parameters.AddWithValue("@CityId", cityId);
                     SqlDataReader reader = cmd.ExecuteReader();
                     while (reader.Read())
                     {

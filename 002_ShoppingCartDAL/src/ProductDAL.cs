@@ -11,9 +11,9 @@ namespace ShoppingCart.DAL
         /// <summary>
         /// Get product by category Id
         /// </summary>
-        /// <param name="Id"></param>
+        /// <param name="categoryId"></param>
         /// <returns></returns>
-        public List<ProductModel> GetProduct(int Id)
+        public List<ProductModel> GetProduct(int categoryId)
         {
             try
             {
@@ -25,7 +25,7 @@ namespace ShoppingCart.DAL
                     cmd.Connection = cn;
                     cmd.CommandText = "stp_GetProduct";
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.Parameters.AddWithValue("@CategoryId", Id);
+                    cmd.Parameters.AddWithValue("@CategoryId", categoryId);
                     SqlDataReader reader = cmd.ExecuteReader();
                     while (reader.Read())
                     {
@@ -182,9 +182,9 @@ namespace ShoppingCart.DAL
         /// <summary>
         /// To delete product
         /// </summary>
-        /// <param name="product"></param>
+        /// <param name="productId"></param>
         /// <returns></returns>
-        public int DeleteProduct(int product)
+        public int DeleteProduct(int productId)
         {
             try
             {
@@ -192,7 +192,7 @@ namespace ShoppingCart.DAL
                 {
                     SqlCommand cmd = new SqlCommand("stp_DeleteProduct", cn) { CommandType = CommandType.StoredProcedure };
                     cn.Open();
-                    cmd.Parameters.AddWithValue("@ProductId", product);
+                    cmd.Parameters.AddWithValue("@ProductId", productId);
                     return cmd.ExecuteNonQuery();
                 }
             }

@@ -76,8 +76,8 @@ namespace ShoppingCart.DAL
         /// <summary>
         /// To get the state by state id
         /// </summary>
-        /// <param name="state"></param>
-        public StateModel UpdateState(int state)
+        /// <param name="stateId"></param>
+        public StateModel UpdateState(int stateId)
         {
             StateModel s = new StateModel();
             try
@@ -89,7 +89,7 @@ namespace ShoppingCart.DAL
                     cmd.Connection = cn;
                     cmd.CommandText = "stp_GetStateByStateId";
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.Parameters.AddWithValue("@StateId", state);
+                    cmd.Parameters.AddWithValue("@StateId", stateId);
                     SqlDataReader reader = cmd.ExecuteReader();
                     while (reader.Read())
                     {
